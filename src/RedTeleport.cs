@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class RedTeleport : MonoBehaviour
+{
+    private void OnTriggerEnter(Collider other)
+    {
+        float xPos = other.transform.position.x;
+        float yPos = other.transform.position.y;
+        float zPos = other.transform.position.z;
+
+        CharacterController charControl = other.transform.gameObject.GetComponent<CharacterController>();
+        charControl.enabled = false;
+
+        // Shifts the player 32 units along +Z while keeping height and facing unchanged.
+        other.transform.position = new Vector3(xPos, yPos, zPos + 32.0f);
+
+        charControl.enabled = true;
+    }
+}
