@@ -134,7 +134,7 @@ public static class Scene0
     static void Hold(string path, Vector2 value, int frames)
     {
         InputSystem.SetControl(path, value);
-        for (int i = 0; i < frames && !Application.hasQuit; i++)
+        for (int i = 0; i < frames; i++)
         {
             PlayerLoop.Frame();
         }

@@ -214,6 +214,10 @@ public static class PlayerLoop
 
     public static void Frame()
     {
+        if (Application.hasQuit)
+        {
+            return;
+        }
         running = true;
         InputSystem.InputSystem.Update();
         Each(b =>
@@ -345,7 +349,7 @@ public static class Cursor
 
 public static class Application
 {
-    // Read by the host, which runs no more frames once it is set
+    // Once it is set, no more frames run
     public static bool hasQuit { get; set; }
 
     public static void Quit() => hasQuit = true;

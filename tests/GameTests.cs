@@ -50,7 +50,7 @@ public class GameTests
         var animator = Scene0.door.GetComponent<Animator>();
         Run("f");
         Assert.Null(animator.state);
-        Run("s 115", "f");
+        Run("s 115", "f 2");
         Assert.Equal("Base Layer.Open", animator.state);
         Run("f", "w 115", "f");
         Assert.Equal("Base Layer.Close", animator.state);
