@@ -171,7 +171,12 @@ public static class Physics
             var v = rb.velocity += gravity * Time.deltaTime;
             var motion = v * Time.deltaTime;
             var col = rb.GetComponent<Collider>();
-            var met = col && col.enabled ? Sweep(col, ref motion) : new List<Collider>();
+            if (!col || !col.enabled)
+            {
+                rb.position += motion;
+                continue;
+            }
+            var met = Sweep(col, ref motion);
             for (int i = 0; i < 3; i++)
             {
                 if (motion[i] != v[i] * Time.deltaTime)
@@ -179,13 +184,14 @@ public static class Physics
                     rb.velocity[i] = 0;
                 }
             }
-            foreach (var c in met.Where(c => now.Add((col, c)) && !touching.Contains((col, c))))
+            foreach (var c in met.Distinct().Where(c => !touching.Contains((col, c))))
             {
                 var other = c.GetComponent<Rigidbody>();
                 var relative = v - (other ? other.velocity : Vector3.zero);
                 col.gameObject.Send("OnCollisionEnter", new Collision { gameObject = c.gameObject, relativeVelocity = relative });
                 c.gameObject.Send("OnCollisionEnter", new Collision { gameObject = rb.gameObject, relativeVelocity = relative });
             }
+            now.UnionWith(met.Select(c => (col, c)));
         }
         touching = now;
 

@@ -28,6 +28,7 @@ public class Object
         copy.transform.position = position;
         copy.transform.rotation = rotation;
         copy.transform.localScale = original.transform.localScale;
+        copy.SetActive(original.activeSelf);
         foreach (var c in original.components.Where(c => c is not Transform))
         {
             var clone = (Component)c.Copy();
@@ -37,7 +38,6 @@ public class Object
             }
             copy.Attach(clone);
         }
-        copy.SetActive(original.activeSelf);
         return copy;
     }
 }
@@ -286,7 +286,9 @@ public struct Vector3
         get => i == 0 ? x : i == 1 ? y : z;
         set
         {
-            if (i == 0) x = value; else if (i == 1) y = value; else z = value;
+            x = i == 0 ? value : x;
+            y = i == 1 ? value : y;
+            z = i == 2 ? value : z;
         }
     }
 
