@@ -184,6 +184,11 @@ public static class Physics
                     rb.velocity[i] = 0;
                 }
             }
+            // Resting on something, the body slows as friction of 0.6 would slow it
+            if (motion.y != v.y * Time.deltaTime)
+            {
+                rb.velocity = rb.velocity * Math.Max(0, 1 + 0.6f * gravity.y * Time.deltaTime / rb.velocity.magnitude);
+            }
             foreach (var c in met.Distinct().Where(c => !touching.Contains((col, c))))
             {
                 var other = c.GetComponent<Rigidbody>();
