@@ -80,19 +80,19 @@ public class InputAction
     public T ReadValue<T>() where T : struct
     {
         var v = Vector2.zero;
-        foreach (var (part, path) in bindings.Where(b => enabled))
+        foreach (var (part, path) in bindings)
         {
-            float k = InputSystem.Read(path).x;
+            var c = InputSystem.Read(path);
             v += part switch
             {
-                "Up" => new Vector2(0, k),
-                "Down" => new Vector2(0, -k),
-                "Left" => new Vector2(-k, 0),
-                "Right" => new Vector2(k, 0),
-                _ => InputSystem.Read(path)
+                "Up" => new Vector2(0, c.x),
+                "Down" => new Vector2(0, -c.x),
+                "Left" => new Vector2(-c.x, 0),
+                "Right" => new Vector2(c.x, 0),
+                _ => c
             };
         }
         object value = typeof(T) == typeof(float) ? v.x : v;
-        return (T)value;
+        return enabled ? (T)value : default;
     }
 }
