@@ -118,9 +118,10 @@ public static class Physics
         foreach (var c in Live(layerMask))
         {
             float near = 0, far = maxDistance;
+            N.Vector3 lo = c.min, hi = c.max;
             for (int i = 0; i < 3; i++)
             {
-                float t1 = (c.min[i] - ray.origin[i]) / ray.direction[i], t2 = (c.max[i] - ray.origin[i]) / ray.direction[i];
+                float t1 = (lo[i] - ray.origin[i]) / ray.direction[i], t2 = (hi[i] - ray.origin[i]) / ray.direction[i];
                 near = Math.Max(near, Math.Min(t1, t2));
                 far = Math.Min(far, Math.Max(t1, t2));
             }
