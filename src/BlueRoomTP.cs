@@ -11,6 +11,10 @@ public class BlueRoomTP : MonoBehaviour
         float otherZ = other.transform.position.z;
 
         CharacterController charControl = other.transform.gameObject.GetComponent<CharacterController>();
+        if (charControl == null)
+        {
+            return;
+        }
         // The CharacterController is disabled so it does not override the direct position write;
         // it is enabled again after.
         charControl.enabled = false;

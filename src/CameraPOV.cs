@@ -4,7 +4,7 @@ public class CameraPOV : MonoBehaviour
 {
     private InputManager inputManager;
 
-    public float sensitivity = 20.0f;
+    public float sensitivity = 0.4f;
     public Transform player;
 
     private float xRot = 0.0f;
@@ -21,9 +21,9 @@ public class CameraPOV : MonoBehaviour
     {
         Vector2 input = inputManager.GetMouseDelta();
 
-        // Scale the mouse input by sensitivity and frame time
-        float x = input.x * sensitivity * Time.deltaTime;
-        float y = input.y * sensitivity * Time.deltaTime;
+        // Scale the mouse input by sensitivity; the delta is already per frame
+        float x = input.x * sensitivity;
+        float y = input.y * sensitivity;
 
         // Up / down rotation
         xRot -= y;

@@ -11,6 +11,10 @@ public class GreenRoomTP : MonoBehaviour
         float otherZ = other.transform.position.z;
 
         CharacterController charControl = other.transform.gameObject.GetComponent<CharacterController>();
+        if (charControl == null)
+        {
+            return;
+        }
         charControl.enabled = false;
 
         // Rotates the position 90 degrees the other way, e.g. (10, 0, 4) becomes (4, 0, -10),

@@ -12,6 +12,10 @@ public class SixRoomTP : MonoBehaviour
         float otherZ = other.transform.position.z;
 
         CharacterController charControl = other.transform.gameObject.GetComponent<CharacterController>();
+        if (charControl == null)
+        {
+            return;
+        }
         charControl.enabled = false;
 
         // Each case turns the position 90 degrees about Y and moves 16 units up or down. An

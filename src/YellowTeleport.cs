@@ -9,6 +9,10 @@ public class YellowTeleport : MonoBehaviour
         float zPos = other.transform.position.z;
 
         CharacterController charControl = other.transform.gameObject.GetComponent<CharacterController>();
+        if (charControl == null)
+        {
+            return;
+        }
         charControl.enabled = false;
 
         // Shifts the player 32 units along +X while keeping height and facing unchanged.

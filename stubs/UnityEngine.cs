@@ -335,7 +335,7 @@ public static class Mathf
 
 public static class Time
 {
-    public static float deltaTime => 0.02f;
+    public static float deltaTime { get; set; } = 0.02f;
 }
 
 public enum CursorLockMode

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +11,7 @@ public class GameTests
     public GameTests()
     {
         Cursor.lockState = CursorLockMode.None;
+        Time.deltaTime = 0.02f;
         Scene0.Start();
     }
 
@@ -26,6 +28,9 @@ public class GameTests
         Assert.Equal(40, Scene0.yaw, 1);
         Assert.Equal(20, Scene0.pitch, 1);
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+        Time.deltaTime = 0.01f;
+        Run("look 100 -50");
+        Assert.Equal(80, Scene0.yaw, 1);
         Run("look 0 -1000");
         Assert.Equal(90, Scene0.pitch, 1);
         Run("look 0 1000");
@@ -156,11 +161,21 @@ public class GameTests
     [InlineData("HallwayTP")]
     [InlineData("OfficeTP")]
     [InlineData("StairwellTP")]
-    public void PlayerLayerTeleportsIgnoreOtherObjects(string name)
+    [InlineData("RedTeleport")]
+    [InlineData("GreenTeleport")]
+    [InlineData("BlueTeleport")]
+    [InlineData("YellowTeleport")]
+    [InlineData("BlueRoomTP")]
+    [InlineData("GreenRoomTP")]
+    [InlineData("SixRoomTP")]
+    public void TeleportsIgnoreOtherObjects(string name)
     {
         var at = GameObject.Find(name).transform.position;
         Scene0.prop.transform.position = at;
+        var errors = new StringWriter();
+        Console.SetError(errors);
         Run("wait 1");
+        Assert.Empty(errors.ToString());
         Assert.Equal((at.x, at.z), (Scene0.prop.transform.position.x, Scene0.prop.transform.position.z));
     }
 }
