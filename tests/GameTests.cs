@@ -173,8 +173,10 @@ public class GameTests
         var at = GameObject.Find(name).transform.position;
         Scene0.prop.transform.position = at;
         var errors = new StringWriter();
+        var stderr = Console.Error;
         Console.SetError(errors);
         Run("wait 1");
+        Console.SetError(stderr);
         Assert.Empty(errors.ToString());
         Assert.Equal((at.x, at.z), (Scene0.prop.transform.position.x, Scene0.prop.transform.position.z));
     }
