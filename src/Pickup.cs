@@ -41,7 +41,7 @@ public class Pickup : MonoBehaviour
                 // Ray origin is the position of the Camera, it casts in the direction of the Camera
                 Ray ray = new Ray(cam.transform.position, cam.transform.forward);
                 RaycastHit hitInfo;
-                bool hit = Physics.Raycast(ray, out hitInfo, range, (int)pickupLayer);
+                bool hit = Physics.Raycast(ray, out hitInfo, range, pickupLayer);
 
                 // currRB is always null in this branch, so this only guards the hit.
                 if (hit && currRB == null)
