@@ -7,7 +7,7 @@ public class EndGame : MonoBehaviour
     public Image img;
 
     private bool start = false;
-    private float albedo = 0f;
+    private float alpha = 0f;
 
     void OnTriggerEnter(Collider col)
     {
@@ -25,9 +25,9 @@ public class EndGame : MonoBehaviour
         {
             // Alpha rises by 0.005 each physics step, so it takes about 200 steps to reach 1; the
             // fade time depends on the fixed timestep.
-            this.albedo += 0.005f;
-            img.color = new Color(0f, 0f, 0f, albedo);
-            if (albedo >= 1f)
+            alpha += 0.005f;
+            img.color = new Color(0f, 0f, 0f, alpha);
+            if (alpha >= 1f)
             {
                 // Quitting happens only after the image is fully opaque.
                 Application.Quit();
